@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DestroyOnCollision : MonoBehaviour {
+
+	void OnTriggerEnter(Collider other) {
+        Destroy(this.gameObject);
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LevelVars : MonoBehaviour
+{
+	/// <summary>
+	/// Holds the score popup prefab for the level.
+	/// </summary>
+	public GameObject scorepopup;
+}

@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class SemaforScript : MonoBehaviour
+{
+    private PackedSprite sprite;
+    public float timer;
+    public int stan;
+    public GameObject go;
+    public RageSpline goRS;
+
+    public SemaforScript()
+    {
+    }
+
+    public virtual void Start()
+    {
+        sprite = (PackedSprite) GetComponent(typeof(PackedSprite));
+        // Random integer start time 0 to 19 staggers the lights; stan is set to match, so the
+        // start skips the matching animation call.
+        timer = UnityEngine.Random.Range(0, 20);
+        if (timer > 0f)
+        {
+            stan = 1;
+        }
+        if (timer > 10f)
+        {
+            stan = 2;
+        }
+        goRS = (RageSpline) go.GetComponent("RageSpline");
+    }
+
+    /// <summary>
+    /// Cycle: green after 0 s, red after 10 s, restart at 20 s.
+    /// </summary>
+    public virtual void Update()
+    {
+        timer += Time.deltaTime;
+        if ((timer > 0f) && (stan == 0))
+        {
+            sprite.DoAnim("togreen");
+            stan = 1;
+            StartCoroutine_Auto(ShowGO());
+        }
+        if ((timer > 10f) && (stan == 1))
+        {
+            stan = 2;
+            sprite.DoAnim("tored");
+            StartCoroutine_Auto(HideGO());
+        }
+        if ((timer > 20f) && (stan == 2))
+        {
+            stan = 0;
+            timer = 0f;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
