@@ -40,4 +40,15 @@ public partial class BaloonControler : MonoBehaviour {
 	
 		
 	}
+	
+	/// <summary>
+	/// The balloon breaks free: off the player, its string gone, left to BaloonPhysics' lift. An
+	/// empty slot is skipped.
+	/// </summary>
+	public void BrokeConnection(GameObject baloon) {
+	if(!baloon) return;
+	baloon.transform.parent = null;
+	Destroy(baloon.GetComponent(typeof(LineRenderer)));
+	if(baloon.rigidbody) baloon.rigidbody.isKinematic = false;
+	}
 }

@@ -133,7 +133,7 @@ public class GoodieHUD : MonoBehaviour
 		if (closestgoodie) lastclosestgoodie = closestgoodie;
 		FindClosestGoodie();
 		
-		if (lastclosestgoodie.GetInstanceID() != closestgoodie.GetInstanceID())
+		if (closestgoodie && closestgoodie != lastclosestgoodie)
 		{
 		( (LocatorHUD) closestgoodie.GetComponent( typeof( LocatorHUD ) ) ).isVisible = true;
 		if (lastclosestgoodie) ( (LocatorHUD) lastclosestgoodie.GetComponent( typeof( LocatorHUD ) ) ).isVisible = true;

@@ -16,7 +16,7 @@ public class ObjZoomIfNearPlayer : MonoBehaviour {
 		orgScale = transform.localScale;
 	}
 
-	public void  UpdateIP (){
+	public void  Update (){
 		float dist = Vector3.Distance(obj.position, transform.position);
 
 		// sfxPlayed latches inside minDist, so the sound plays once per approach rather than on

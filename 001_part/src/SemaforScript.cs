@@ -59,4 +59,38 @@ public partial class SemaforScript : MonoBehaviour
     public virtual void Main()
     {
     }
+
+    /// <summary>
+    /// Switches the go sign on and fades its alpha in over a second.
+    /// </summary>
+    public virtual System.Collections.IEnumerator ShowGO()
+    {
+        go.SetActiveRecursively(true);
+        float alpha = 0f;
+        while (alpha < 1f)
+        {
+            alpha = Mathf.Clamp01(alpha + Time.deltaTime);
+            Color color = go.renderer.material.color;
+            color.a = alpha;
+            go.renderer.material.color = color;
+            yield return null;
+        }
+    }
+
+    /// <summary>
+    /// Fades the go sign out over a second, then switches it off.
+    /// </summary>
+    public virtual System.Collections.IEnumerator HideGO()
+    {
+        float alpha = 1f;
+        while (alpha > 0f)
+        {
+            alpha = Mathf.Clamp01(alpha - Time.deltaTime);
+            Color color = go.renderer.material.color;
+            color.a = alpha;
+            go.renderer.material.color = color;
+            yield return null;
+        }
+        go.SetActiveRecursively(false);
+    }
 }
