@@ -99,12 +99,14 @@ public static class Level {
 		goodie.sfx = new[] { Clip("goodie") };
 		goodie.scorepopup = ScorePopup();
 
-		Enemy = Obj("Enemy", 100, 1.5f, typeof(CharacterController), typeof(PlayerController), typeof(CPUSteering));
+		Enemy = Obj("Enemy", 100, 1.5f, typeof(CharacterController), typeof(PlayerController), typeof(CPUSteering), typeof(AudioSource));
 		Get<CharacterController>(Enemy).height = 3;
 		Get<CharacterController>(Enemy).radius = 1.5f;
 		Get<PlayerController>(Enemy).CPUControl = true;
 		Get<CPUSteering>(Enemy).patrolRange = 4;
-		Obj("Sprite", 100, 1.5f, typeof(Renderer)).transform.parent = Enemy.transform;
+		var enemySprite = Obj("Sprite", 100, 1.5f, typeof(Renderer), typeof(PlayerSounds));
+		enemySprite.transform.parent = Enemy.transform;
+		Get<PlayerSounds>(enemySprite).dieSfx = new[] { Clip("enemyDie") };
 		var hit = Obj("Hit", 100, 2, typeof(CPUStuff));
 		Box(hit, 4, 4, true);
 		hit.transform.parent = Enemy.transform;
@@ -124,6 +126,8 @@ public static class Level {
 			ss.stars[i].active = false;
 		}
 		ss.buttons = Obj("Buttons", 0.5f, 0.2f, typeof(GUITexture), typeof(GUIAction));
+		ss.buttons.transform.position = new Vector3(0.5f, 0.2f, 1);
+		ss.buttons.transform.localScale = new Vector3(0.2f, 0.1f, 1);
 		Get<GUIAction>(ss.buttons).kont = true;
 		ss.buttons.active = false;
 	}
