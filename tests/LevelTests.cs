@@ -1,0 +1,209 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : Scene {
+	[Fact]
+	public void L1_RunAndJump() {
+		Level.Build();
+		Level.Player.AddComponent<SoundRelatedToSpeed>();
+		Host.Frame();
+		Assert.True(Drawing("CameraFade").color.a > 0.9f);
+		Host.Run(0.5f);
+		var y0 = Pos.y;
+		Assert.Equal("idle", Get<PackedSprite>(Level.Heroes[0]).GetCurAnim().name);
+		Axis(1);
+		Host.Run(1);
+		Assert.InRange(Pc.movement.speed, 7.5f, 8.01f);
+		Assert.InRange(Pos.x, 5, 8);
+		Assert.True(Level.Cam.transform.position.x > Pos.x);
+		Assert.Equal(Pc.movement.speed * .35f + .5f, Level.Player.audio.pitch, 3);
+		Assert.Equal("walk", Get<PackedSprite>(Level.Heroes[0]).GetCurAnim().name);
+		Assert.Contains("step", Host.Sounds);
+		Axis(0);
+		Host.Held.Add("Jump");
+		Host.Frame();
+		Host.Held.Clear();
+		Assert.Contains("jump0", Host.Sounds);
+		Assert.Equal("jumpup", Get<PackedSprite>(Level.Heroes[0]).GetCurAnim().name);
+		float top = 0;
+		for (int i = 0; i < 60; i++) { Host.Frame(); top = Mathf.Max(top, Pos.y); }
+		Assert.InRange(top - y0, 4.5f, 5.5f);
+		Assert.True(Pc.IsGrounded());
+		Assert.Equal(y0, Pos.y, 2);
+		Host.Run(3);
+		Assert.False(Drew("CameraFade"));
+	}
+
+	[Fact]
+	public void L2_LevelTimer() {
+		Level.Build();
+		Host.Run(1);
+		var timer = Get<Timer>(Level.MainScript);
+		Assert.False(timer.run);
+		Assert.True(Drew("00:00.0"));
+		Axis(1);
+		Host.Run(1.5f);
+		Assert.True(timer.run);
+		Assert.Matches(@"^00:01\.\d$", Gc.score);
+		Assert.True(Drew(Gc.score));
+		var before = timer.curTime;
+		Gc.AddScore(10);
+		Host.Frame();
+		Assert.Equal(before + Host.Step - 1, timer.curTime, 3);
+		Axis(0);
+		Host.Frame();
+		Gc.SleepTime(true);
+		before = timer.curTime;
+		Host.Run(1);
+		Assert.Equal(before, timer.curTime, 3);
+		Gc.SleepTime(false);
+		Gc.endLevel = true;
+		Host.Frame();
+		before = timer.curTime;
+		Host.Run(1);
+		Assert.Equal(before, timer.curTime, 3);
+	}
+
+	[Fact]
+	public void L3_ChangeHero() {
+		Level.Build();
+		Host.Run(0.5f);
+		ClickOn("avatar2");
+		Assert.Equal(2, Gc.GetActivePlayer());
+		Assert.Equal(new[] { false, false, true, false, false }, Level.Heroes.Select(h => h.active));
+		Assert.False(Pc.jump.enabled);
+		Assert.Equal(12 * 0.75f, Get<CharacterController>(Level.Player).height, 3);
+		Assert.Contains("changeHero", Host.Sounds);
+		Assert.NotNull(GameObject.Find("changeParticles(Clone)"));
+		Assert.True(Gc.changedHero);
+		Host.Frame();
+		Assert.False(Gc.changedHero);
+		var y = Pos.y;
+		Host.Held.Add("Jump");
+		Host.Run(0.3f);
+		Assert.Equal(y, Pos.y, 2);
+	}
+
+	[Fact]
+	public void L4_DuckAndRoll() {
+		Level.Build();
+		Get<HUD>(Level.Cam).showDownArrow = true;
+		Host.Run(0.2f);
+		Gc.ChangePlayer(1, false, true);
+		var cc = Get<CharacterController>(Level.Player);
+		var full = cc.height;
+		Host.Frame();
+		var down = Drawing("down").rect;
+		Host.Touches.Add(Finger(down.x + down.width / 2, Screen.height - (down.y + down.height / 2)));
+		Axis(1);
+		Host.Run(0.3f);
+		Assert.Equal("duck", Get<PackedSprite>(Level.Heroes[1]).GetCurAnim().name);
+		Assert.Equal(full * 0.6f, cc.height, 3);
+		Host.Touches.Clear();
+		Host.Run(0.1f);
+		Assert.Equal(full, cc.height, 3);
+
+		Gc.ChangePlayer(3, false, true);
+		Axis(0);
+		Host.Run(0.5f);
+		Axis(1);
+		Host.Frame();
+		Axis(0);
+		Host.Run(0.5f);
+		var roll = Get<PlayerRoll>(Level.Player);
+		Assert.True(roll.doroll);
+		Assert.True(Pc.movement.speed > 8);
+		Host.Run(0.6f);
+		Assert.False(roll.doroll);
+		Assert.False(Pc.IsRollMoving());
+	}
+
+	[Fact]
+	public void L5_TouchAndTiltSteering() {
+		Level.Build();
+		Host.Frame();
+		var right = Drawing("right").rect;
+		Host.Touches.Add(Finger(right.x + right.width / 2, Screen.height - (right.y + right.height / 2)));
+		Host.Run(0.5f);
+		Assert.True(Pos.x > 1);
+
+		Level.Build();
+		PlayerPrefs.SetInt("_sterring", 1);
+		Host.Touches.Add(Finger(20, 384));
+		Host.Run(0.5f);
+		Assert.True(Pos.x < -1);
+		Host.Touches.Clear();
+		Host.Run(0.5f);
+		Host.Touches.Add(Finger(900, 384, TouchPhase.Began, 2));
+		Host.Frame();
+		Assert.True(Pc.IsJumping());
+
+		Level.Build();
+		Pc.flySteer = true;
+		Host.Run(0.5f);
+		var y = Pos.y;
+		Host.Held.Add("Jump");
+		Host.Run(0.5f);
+		Assert.Equal(10, Pc.movement.inAirVelocity.y, 3);
+		Assert.True(Pos.y > y + 0.5f);
+		Host.Held.Clear();
+		Pc.flySteer = false;
+		Pc.raceSteer = Pc.accSteer = true;
+		Host.Orientation = DeviceOrientation.LandscapeRight;
+		Host.Acceleration = new Vector3(0, 0.1f, 0);
+		Host.Frame();
+		Assert.Equal(0.5f, Pc.input.HorizontalInput, 3);
+	}
+
+	[Fact]
+	public void L6_Hurt() {
+		Level.Build();
+		Level.Enemy.transform.position = new Vector3(8, 1.5f, 0);
+		Host.Run(0.5f);
+		Axis(1);
+		Host.Run(1);
+		Axis(0);
+		Assert.True(Gc.godmode);
+		Assert.Contains("hurt0", Host.Sounds);
+		Assert.True(Pc.movement.slowDown);
+		Assert.Equal(5, Gc.GetHealth());
+		var alphas = Enumerable.Range(0, 30).Select(i => { Host.Frame(); return Level.Heroes[0].renderer.material.color.a; }).ToList();
+		Assert.True(alphas.Min() < 0.9f);
+		Host.Sounds.Clear();
+		Gc.HurtPlayer();
+		Host.Frame();
+		Assert.DoesNotContain("hurt0", Host.Sounds);
+		Host.Run(4.5f);
+		Assert.False(Gc.godmode);
+		Assert.False(Pc.movement.slowDown);
+		Assert.Equal(1, Level.Heroes[0].renderer.material.color.a);
+	}
+
+	[Fact]
+	public void L7_KillEnemies() {
+		Level.Build();
+		Level.Enemy.transform.position = new Vector3(20, 1.5f, 0);
+		Get<CPUSteering>(Level.Enemy).enabled = false;
+		Host.Run(0.5f);
+		Pos = new Vector3(20, 18, 0);
+		Host.Run(1);
+		Assert.Contains("enemyDie", Host.Sounds);
+		Assert.Equal("-10", Get<TextMesh>(GameObject.Find("scorepopup(Clone)")).text);
+		Assert.Equal(10, Get<Timer>(Level.MainScript).dec, 3);
+		Assert.True(Level.Enemy);
+		Host.Run(2);
+		Assert.False(Level.Enemy);
+
+		Level.Build();
+		Level.Enemy.transform.position = new Vector3(20, 1.5f, 0);
+		var bullet = Obj("Bullet", 10, 2, typeof(Rigidbody));
+		bullet.tag = "PlayerBullet";
+		Level.Box(bullet, 1, 1, true);
+		Get<Rigidbody>(bullet).useGravity = false;
+		Get<Rigidbody>(bullet).velocity = new Vector3(50, 0, 0);
+		Host.Run(0.5f);
+		Assert.False(bullet);
+		Assert.Contains("enemyDie", Host.Sounds);
+	}
+}
