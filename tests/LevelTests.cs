@@ -206,4 +206,173 @@ public class LevelTests : Scene {
 		Assert.False(bullet);
 		Assert.Contains("enemyDie", Host.Sounds);
 	}
+
+	[Fact]
+	public void L8_EnemyMovement() {
+		Level.Build();
+		var enemy = Get<PlayerController>(Level.Enemy);
+		Host.Run(2);
+		Assert.True(enemy.sleep);
+		Assert.Equal(100, Level.Enemy.transform.position.x, 3);
+		Pos = new Vector3(70, 7.2f, 0);
+		float min = 100, max = 100;
+		for (int i = 0; i < 600; i++) {
+			Host.Frame();
+			min = Mathf.Min(min, Level.Enemy.transform.position.x);
+			max = Mathf.Max(max, Level.Enemy.transform.position.x);
+		}
+		Assert.False(enemy.sleep);
+		Assert.InRange(max, 103, 106);
+		Assert.InRange(min, 94, 97);
+		Pos = new Vector3(10, 7.2f, 0);
+		Host.Run(0.5f);
+		Assert.True(enemy.sleep);
+	}
+
+	[Fact]
+	public void L9_DeathAndRespawn() {
+		Level.Build();
+		Host.Run(0.5f);
+		Pos = new Vector3(60, 7.2f, 0);
+		Host.Run(0.2f);
+		Assert.Equal("Checkpoint", Gc.lastCheckpoint.name);
+		Pos = new Vector3(-30, -30, 0);
+		Host.Run(0.3f);
+		Assert.True(Gc.killroutine);
+		Assert.False(Pc.canControl);
+		Assert.Equal(0, Gc.GetHealth());
+		Assert.NotNull(GameObject.Find("diefx(Clone)"));
+		Assert.True(Camera.main.orthographicSize < 19.5f);
+		Host.Run(2.5f);
+		Assert.True(Drawing("CameraFade").color.a > 0.1f);
+		Host.Run(1.5f);
+		Assert.False(Gc.killroutine);
+		Assert.Equal(60, Pos.x, 1);
+		Assert.Equal(5, Gc.GetHealth());
+		Assert.True(Pc.canControl);
+	}
+
+	[Fact]
+	public void L10_Goodies() {
+		Level.Build();
+		var gate1 = Obj("Gate1", 20, 7.5f, typeof(TriggerGoodieCheck));
+		Level.Box(gate1, 2, 15, true);
+		Get<TriggerGoodieCheck>(gate1).sfxBad = Clip("bad");
+		var gate2 = Obj("Gate2", 50, 7.5f, typeof(TriggerGoodieCheck));
+		Level.Box(gate2, 2, 15, true);
+		Host.Frame();
+		Assert.True(Get<LocatorHUD>(Level.Goodie).isVisible);
+		Assert.Equal(0.5f, Drawing("goodieIcon").color.a);
+		Axis(1);
+		Host.Run(2.5f);
+		Assert.Contains("bad", Host.Sounds);
+		Assert.True(gate1);
+		Assert.Contains(Enumerable.Range(0, 10).Select(i => { Host.Frame(); return Drawing("goodieIcon").color.a; }), a => a > 0.6f);
+		Host.Run(1.5f);
+		Assert.Contains("goodie", Host.Sounds);
+		Assert.Equal("-5", Get<TextMesh>(GameObject.Find("scorepopup(Clone)")).text);
+		Assert.Equal(5, Get<Timer>(Level.MainScript).dec, 3);
+		Host.Run(3);
+		Assert.False(Level.Goodie);
+		Assert.False(gate2);
+		Assert.Equal(1, Drawing("goodieIcon").color.a);
+	}
+
+	[Fact]
+	public void L11_PopUps() {
+		Level.Build();
+		var pop = Get<PopUpTrigger>(Level.Box(Obj("PopUp", 10, 7.5f, typeof(PopUpTrigger)), 4, 15, true).gameObject);
+		pop.sfx = Clip("voice", 2);
+		pop.img = Host.Texture("hint");
+		pop.imgDelay = 1;
+		pop.blockInput = true;
+		pop.enableGameObject = Obj("Enable", 0, 0);
+		pop.enableGameObject.active = false;
+		Host.Run(0.3f);
+		Axis(1);
+		Host.Run(1.5f);
+		Assert.False(Pc.canControl);
+		Assert.True(Gc.inPopCut);
+		Assert.Contains("voice", Host.Sounds);
+		Assert.True(Level.Music.audio.volume < 0.99f);
+		Assert.True(Camera.main.orthographicSize < 19.9f);
+		Assert.False(Drew("hint"));
+		Host.Run(1);
+		Assert.True(Drawing("hint").color.a > 0);
+		Host.Run(1.5f);
+		Assert.True(Pc.canControl);
+		Assert.False(Gc.inPopCut);
+		Host.Run(1.2f);
+		Assert.True(pop.used);
+		Assert.True(pop.enableGameObject.active);
+	}
+
+	[Fact]
+	public void L12_Cutscenes() {
+		Level.Build();
+		var cut = Get<CutPopUpTrigger>(Level.Box(Obj("Cut", 10, 7.5f, typeof(CutPopUpTrigger)), 4, 15, true).gameObject);
+		cut.img = Host.Texture("comic");
+		cut.parts = new[] { new CutParts { time = 5 }, new CutParts() };
+		Axis(1);
+		Host.Run(1.5f);
+		Assert.True(Gc.inPopCut);
+		Assert.False(Pc.canControl);
+		Assert.True(Get<Timer>(Level.MainScript).pause);
+		Assert.False(Get<HUD>(Level.Cam).enabled);
+		Assert.False(Get<GoodieHUD>(Level.MainScript).enabled);
+		Assert.False(Get<CustomCursor>(Level.MainScript).enabled);
+		Assert.True(Camera.main.orthographicSize < 19.5f);
+		Assert.True(Drew("comic"));
+		var part = typeof(CutPopUpTrigger).GetField("cur_part", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.Equal(0, part.GetValue(cut));
+		Host.Run(2);
+		Assert.Equal(1, part.GetValue(cut));
+	}
+
+	[Fact]
+	public void L13_LevelEndAndStars() {
+		Level.Build();
+		Host.Run(0.2f);
+		Pos = new Vector3(135, 7.2f, 0);
+		Axis(1);
+		while (!Level.Stars.active) Host.Frame();
+		Assert.True(Gc.endLevel);
+		Assert.False(Pc.canControl);
+		Assert.Equal("level1", PlayerPrefs.GetString("levelName"));
+		var stars = Get<starsScript>(Level.Stars);
+		Assert.Matches(@"^00:00\.\d\d$", stars.timeText.text);
+		Assert.Equal(3, PlayerPrefs.GetInt("l0d0s"));
+		Assert.Equal(2, PlayerPrefs.GetInt("levelsUnlocked"));
+		Host.Run(1.05f);
+		Assert.Equal(new[] { true, false, false }, stars.stars.Select(s => s.active));
+		Host.Run(1);
+		Assert.Equal(new[] { true, true, false }, stars.stars.Select(s => s.active));
+		Assert.False(stars.buttons.active);
+		Host.Run(1);
+		Assert.True(stars.stars[2].active);
+		Assert.True(stars.buttons.active);
+	}
+
+	[Fact]
+	public void L14_QuitDialog() {
+		Level.Build();
+		Host.Run(0.2f);
+		var timer = Get<Timer>(Level.MainScript);
+		ClickOn("quit");
+		Assert.Equal(0.0001f, Time.timeScale);
+		Assert.True(timer.pause);
+		Assert.False(Pc.canControl);
+		Host.Frame();
+		ClickOn("no");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(timer.pause);
+		Assert.True(Pc.canControl);
+		Host.Frame();
+		ClickOn("quit");
+		Host.Frame();
+		ClickOn("yes");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal("gamemenu", Host.LevelAsked);
+		Assert.True(menustars.goInLevels);
+	}
 }
