@@ -375,4 +375,214 @@ public class LevelTests : Scene {
 		Assert.Equal("gamemenu", Host.LevelAsked);
 		Assert.True(menustars.goInLevels);
 	}
+
+	[Fact]
+	public void L15_LevelProps() {
+		Level.Build();
+		var crate = Obj("Crate", 8, 2, typeof(Rigidbody));
+		Level.Box(crate, 4, 4, false);
+		var batut = Obj("Batut", 40, 1, typeof(PackedSprite), typeof(BatutScript));
+		Level.Box(batut, 6, 2, true);
+		Get<PackedSprite>(batut).animations = new[] { new SpriteAnim { name = "jumpon" } };
+		Get<BatutScript>(batut).sfx = Clip("boing");
+		Host.Run(0.3f);
+		Axis(1);
+		while (!Host.Sounds.Contains("pushSfx")) Host.Frame();
+		Host.Run(0.3f);
+		Assert.True(crate.transform.position.x > 8.5f);
+		Assert.Single(Host.Sounds, "pushSfx");
+		Axis(0);
+		Pos = new Vector3(40, 20, 0);
+		float top = 0;
+		for (int i = 0; i < 90; i++) { Host.Frame(); top = Mathf.Max(top, Pos.y); }
+		Assert.Contains("boing", Host.Sounds);
+		Assert.Equal("jumpon", Get<PackedSprite>(batut).GetCurAnim().name);
+		Assert.True(top > 20);
+	}
+
+	[Fact]
+	public void L16_TrafficLight() {
+		Level.Build();
+		var sign = Obj("GoSign", 5, 10, typeof(Renderer), typeof(RageSpline));
+		var light = Obj("Semafor", 5, 15, typeof(PackedSprite), typeof(SemaforScript));
+		Get<PackedSprite>(light).animations = new[] { new SpriteAnim { name = "togreen" }, new SpriteAnim { name = "tored" } };
+		var semafor = Get<SemaforScript>(light);
+		semafor.go = sign;
+		Host.Frame();
+		semafor.timer = -0.1f;
+		semafor.stan = 0;
+		sign.active = false;
+		Host.Run(0.6f);
+		Assert.Equal("togreen", Get<PackedSprite>(light).GetCurAnim().name);
+		Assert.True(sign.active);
+		Assert.InRange(sign.renderer.material.color.a, 0.2f, 0.8f);
+		Host.Run(0.6f);
+		Assert.Equal(1, sign.renderer.material.color.a);
+		Host.Run(9);
+		Assert.Equal("tored", Get<PackedSprite>(light).GetCurAnim().name);
+		Assert.True(sign.active);
+		Host.Run(1.1f);
+		Assert.False(sign.active);
+	}
+
+	[Fact]
+	public void L17_Waypoints() {
+		Level.Build();
+		var root = Obj("Waypoints", 0, 0, typeof(waypoints));
+		var route = Get<waypoints>(root);
+		route.list = new[] { Obj("wp1", 10, 5), Obj("wp2", 120, 5) };
+		Host.Run(2 * Host.Step);
+		Assert.Equal(1, route.current);
+		Assert.False(Get<LocatorHUD>(route.list[0]).isVisible);
+		Assert.True(Get<LocatorHUD>(route.list[1]).isVisible);
+		Assert.True(Drew("locator"));
+		Pos = new Vector3(115, 7.2f, 0);
+		Get<CameraScript>(Level.Cam).FastPosition();
+		Host.Run(0.1f);
+		Assert.False(root.active);
+	}
+
+	[Fact]
+	public void L18_Shooting() {
+		Level.Build();
+		var shoot = Level.Player.AddComponent<PlayerShoot>();
+		shoot.bulletprefab = Host.Prefab("bullet", typeof(Rigidbody));
+		shoot.bulletprefab.rigidbody.useGravity = false;
+		shoot.bulletprefab.tag = "PlayerBullet";
+		var box = Obj("Box", 0, 30, typeof(Rigidbody), typeof(PlayerControls));
+		Level.Cam.transform.position = new Vector3(8, 12, 0);
+		Host.Run(0.2f);
+		Host.Click(1000, 384);
+		Host.Frame();
+		var bullet = GameObject.Find("bullet(Clone)");
+		Assert.Equal(50, bullet.rigidbody.velocity.magnitude, 2);
+		Assert.True(bullet.rigidbody.velocity.x > 45);
+		Host.Click(1000, 384);
+		Host.Frame();
+		Assert.Single(GameObject.FindGameObjectsWithTag("PlayerBullet"));
+		Host.Run(1);
+		Host.Click(1000, 384);
+		Host.Frame();
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("PlayerBullet").Length);
+		Host.Held.Add("RightArrow");
+		Host.Frame();
+		Assert.Equal(4, box.rigidbody.velocity.x);
+	}
+
+	[Fact]
+	public void L19_Balloons() {
+		Level.Build();
+		var ctrl = Level.Player.AddComponent<BaloonControler>();
+		var hook = Obj("Hook", 0, 10);
+		hook.transform.parent = Level.Player.transform;
+		System.Func<string, GameObject> balloon = name => {
+			var b = Obj(name, 2, 20, typeof(Rigidbody), typeof(LineRenderer), typeof(BaloonPhysics));
+			b.rigidbody.isKinematic = true;
+			Get<BaloonPhysics>(b).hook = hook;
+			b.transform.parent = Level.Player.transform;
+			return b;
+		};
+		ctrl.B5 = balloon("B5");
+		ctrl.B4 = balloon("B4");
+		Host.Run(0.5f);
+		Assert.Equal(hook.transform.position, Get<LineRenderer>(ctrl.B5).GetPosition(1));
+		Gc.health = 4;
+		Gc.HurtPlayer();
+		Host.Run(1);
+		Assert.Null(ctrl.B5.transform.parent);
+		Assert.False(Get<LineRenderer>(ctrl.B5));
+		Assert.True(ctrl.B5.transform.position.y > 25);
+		Assert.Equal(Level.Player.transform, ctrl.B4.transform.parent);
+		Assert.InRange(ctrl.B4.transform.position.y, 19.5f, 20);
+		Gc.health = 0;
+		Gc.godmode = false;
+		Gc.HurtPlayer();
+		Host.Frame();
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void L20_MovingDecoration() {
+		Level.Build();
+		var flower = Get<ObjZoomIfNearPlayer>(Obj("Flower", 20, 7, typeof(ObjZoomIfNearPlayer)));
+		flower.sfx = Clip("flower");
+		var side = Obj("Side", 5, 5, typeof(ObjSide));
+		var wave = Get<ObjWave>(Obj("Wave", 5, 5, typeof(ObjWave)));
+		wave.Wave = true;
+		wave.waveRange = 1;
+		var same = Get<PosSameY>(Obj("Same", 5, 0, typeof(PosSameY)));
+		same.getfrom = Level.Goodie.transform;
+		Get<SetZ>(Obj("SetZ", 0, 0, typeof(SetZ))).Z = 7;
+		var parallax = Get<ParallaxMovement>(Obj("Parallax", 0, 0, typeof(ParallaxMovement)));
+		parallax.amount = 0.5f;
+		var orbit = Get<OrbitCam>(Obj("Orbit", 0, 0, typeof(OrbitCam)));
+		orbit.target = Obj("Pivot", 0, 0).transform;
+		var ding = Get<TriggerSound>(Level.Box(Obj("Ding", 30, 7, typeof(Renderer), typeof(TriggerSound)), 2, 15, true).gameObject);
+		ding.sfx = Clip("ding");
+		Host.Run(0.5f);
+		var z = side.transform.eulerAngles.z;
+		Assert.True(z <= 22.5f || z >= 337.5f);
+		Assert.InRange(wave.transform.position.y, 4, 6);
+		Assert.Equal(4, same.transform.position.y);
+		Assert.Equal(7, GameObject.Find("SetZ").transform.position.z);
+		Assert.Equal(10, Vector3.Distance(orbit.transform.position, orbit.target.position), 3);
+		var camX = Level.Cam.transform.position.x;
+		var px = parallax.transform.position.x;
+		Axis(1);
+		Host.Run(4);
+		Assert.Equal((Level.Cam.transform.position.x - camX) * 0.5f, parallax.transform.position.x - px, 2);
+		Assert.Single(Host.Sounds, "flower");
+		Assert.Contains("ding", Host.Sounds);
+		Axis(-1);
+		Host.Run(2.5f);
+		Assert.Equal(2, Host.Sounds.Count(s => s == "flower"));
+		var yaw = orbit.transform.eulerAngles.y;
+		Host.Axes["Mouse X"] = 1;
+		Host.Frame();
+		Assert.Equal(5, orbit.transform.eulerAngles.y - yaw, 2);
+	}
+
+	[Fact]
+	public void L21_Effects() {
+		Level.Build();
+		System.Func<string, System.Type, GameObject> fx = (name, type) => Obj(name, 5, 5, typeof(Renderer), type);
+		var outline = fx("Outline", typeof(OutlineUVMove));
+		var scroll = fx("Scroll", typeof(ScrollXOffset));
+		var uv = fx("UV", typeof(SM_UVScroller));
+		var rim = fx("Rim", typeof(SM_TransRimShaderFader));
+		var color = fx("Color", typeof(RandomColor));
+		var popup = fx("Popup", typeof(ScorePopUpScript));
+		var anims = Obj("Anims", 0, 0, typeof(Animation), typeof(SM_animRandomizer));
+		Get<SM_animRandomizer>(anims).animList = new[] { new AnimationClip { name = "a" }, new AnimationClip { name = "b" } };
+		var speed = Obj("Speed", 0, 0, typeof(Animation), typeof(SM_animSpeedRandomizer));
+		Get<Animation>(speed).clip = new AnimationClip { name = "sway" };
+		var after = Obj("After", 0, 0, typeof(DestroyAfter));
+		var timed = Obj("Timed", 0, 0, typeof(SM_destroyThisTimed));
+		var bump = Level.Box(Obj("Bump", 8, 5, typeof(DestroyOnCollision)), 2, 20, true).gameObject;
+		var fps = Get<ShowFPS>(Obj("FPS", 0, 0, typeof(GUIText), typeof(ShowFPS)));
+		fps.enable = true;
+		var music = Get<SoundController>(Level.Music);
+		Host.Run(0.5f);
+		Assert.InRange(outline.renderer.material.GetTextureOffset("_MainTex2").x, 0, 0.1f);
+		Assert.Equal(Time.time * 0.5f, scroll.renderer.material.mainTextureOffset.x, 3);
+		Assert.Equal(0.25f, uv.renderer.materials[0].mainTextureOffset.y, 2);
+		Assert.Equal(-1, rim.renderer.material.GetFloat("_AllPower"), 2);
+		var c = color.renderer.material.color;
+		Assert.Equal(0.5f, Mathf.Max(c.r, Mathf.Max(c.g, c.b)), 3);
+		Assert.True(popup.transform.position.y > 6.5f);
+		Assert.Contains(Get<Animation>(anims).playing, new[] { "a", "b" });
+		Assert.InRange(Get<Animation>(speed)["sway"].speed, 0.7f, 1.5f);
+		Assert.Equal("60", fps.guiText.text);
+		music.SetVolume(0);
+		Axis(1);
+		Host.Run(1);
+		Assert.InRange(Level.Music.audio.volume, 0.3f, 0.4f);
+		Assert.False(bump);
+		Host.Run(2);
+		Assert.False(popup);
+		Assert.False(after);
+		Assert.True(timed);
+		Host.Run(2);
+		Assert.False(timed);
+	}
 }
