@@ -409,6 +409,7 @@ public class LevelTests : Scene {
 		var semafor = Get<SemaforScript>(light);
 		semafor.go = sign;
 		Host.Frame();
+		semafor.StopAllCoroutines();
 		semafor.timer = -0.1f;
 		semafor.stan = 0;
 		sign.active = false;
