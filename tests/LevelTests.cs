@@ -94,8 +94,7 @@ public class LevelTests : Scene {
 		var cc = Get<CharacterController>(Level.Player);
 		var full = cc.height;
 		Host.Frame();
-		var down = Drawing("down").rect;
-		Host.Touches.Add(Finger(down.x + down.width / 2, Screen.height - (down.y + down.height / 2)));
+		TouchOn("down");
 		Axis(1);
 		Host.Run(0.3f);
 		Assert.Equal("duck", Get<PackedSprite>(Level.Heroes[1]).GetCurAnim().name);
@@ -123,8 +122,7 @@ public class LevelTests : Scene {
 	public void L5_TouchAndTiltSteering() {
 		Level.Build();
 		Host.Frame();
-		var right = Drawing("right").rect;
-		Host.Touches.Add(Finger(right.x + right.width / 2, Screen.height - (right.y + right.height / 2)));
+		TouchOn("right");
 		Host.Run(0.5f);
 		Assert.True(Pos.x > 1);
 

@@ -33,6 +33,12 @@ public abstract class Scene {
 		Host.Frame();
 	}
 
+	// A finger on the middle of what the last frame drew under that name.
+	protected static void TouchOn(string what) {
+		var r = Drawing(what).rect;
+		Host.Touches.Add(Finger(r.x + r.width / 2, Screen.height - (r.y + r.height / 2)));
+	}
+
 	protected static Touch Finger(float x, float y, TouchPhase phase = TouchPhase.Began, int taps = 1) {
 		return new Touch { position = new Vector2(x, y), phase = phase, tapCount = taps };
 	}
