@@ -7,14 +7,13 @@ using System.Linq;
 namespace UnityEngine {
 	public class Material : Object {
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		public void SetTextureOffset(string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; props[property] = offset; }
 		public Vector2 GetTextureOffset(string property) { object v; return props.TryGetValue(property, out v) ? (Vector2)v : Vector2.zero; }
 		public void SetFloat(string property, float value) { props[property] = value; }
 		public float GetFloat(string property) { object v; return props.TryGetValue(property, out v) ? (float)v : 0; }
-		internal Material Copy() { var m = new Material { color = color, mainTexture = mainTexture, mainTextureOffset = mainTextureOffset, name = name }; foreach (var p in props) m.props[p.Key] = p.Value; return m; }
+		internal Material Copy() { var m = new Material { color = color, mainTextureOffset = mainTextureOffset, name = name }; foreach (var p in props) m.props[p.Key] = p.Value; return m; }
 	}
 
 	public class Renderer : Component {
@@ -54,7 +53,6 @@ namespace UnityEngine {
 		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[Math.Max(width * height, 0)]; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
 		public void Apply() { }
 	}
 
@@ -79,7 +77,6 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public static Camera main {
 			get { return Host.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled); }
 		}
@@ -112,7 +109,6 @@ namespace UnityEngine {
 	// Placed by its transform: x, y in viewport units, the scale as a share of the screen, plus pixelInset.
 	public class GUIElement : Behaviour {
 		public Rect pixelInset;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect GetScreenRect() {
 			var p = transform.position; var s = transform.localScale;
 			float w = s.x * Screen.width, h = s.y * Screen.height;
@@ -131,7 +127,6 @@ namespace UnityEngine {
 		public TextAnchor alignment;
 		public TextClipping clipping;
 		public Font font;
-		public int fontSize;
 		public GUIStyleState normal = new GUIStyleState();
 	}
 	public class GUISkin : Object { }
@@ -173,9 +168,8 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, minDistance = 1, maxDistance = 500;
-		public bool loop;
 		float started = -1;
-		public bool isPlaying { get { return started >= 0 && clip && (loop || (Time.time - started) * pitch < clip.length); } }
+		public bool isPlaying { get { return started >= 0 && clip && (Time.time - started) * pitch < clip.length; } }
 		public void Play() {
 			if (!clip) return;
 			started = Time.time;

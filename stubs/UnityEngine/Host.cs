@@ -272,7 +272,7 @@ namespace UnityEngine {
 
 		// Instantiate's copy: objects, components and children, then references inside the copy remapped.
 		internal static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map) {
-			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelf = src.activeSelf };
+			var g = new GameObject(src.name) { tag = src.tag, activeSelf = src.activeSelf };
 			map[src] = g;
 			g.comps.Clear();
 			foreach (var c in src.comps) {
@@ -315,7 +315,6 @@ namespace UnityEngine {
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get { return Host.Step; } }
 		public static float timeScale { get; set; }
 		public static int frameCount { get; internal set; }
 	}
@@ -376,7 +375,6 @@ namespace UnityEngine {
 		public static string GetString(string key, string defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { }
 	}

@@ -58,7 +58,6 @@ namespace UnityEngine {
 		internal readonly List<Component> comps = new List<Component>();
 		internal bool activeSelf = true, isAsset;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -148,7 +147,6 @@ namespace UnityEngine {
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Component : Object {
@@ -183,7 +181,6 @@ namespace UnityEngine {
 		public GUIText guiText { get { return go.guiText; } }
 		public Animation animation { get { return go.animation; } }
 		public Collider collider { get { return go.collider; } }
-		public Camera camera { get { return go.camera; } }
 	}
 
 	public class Behaviour : Component {
@@ -202,7 +199,6 @@ namespace UnityEngine {
 		public void StopAllCoroutines() { Host.routines.RemoveAll(r => r.owner == this); }
 		public void Invoke(string method, float time) { Host.invokes.Add(new Host.Invoker { owner = this, method = method, at = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string method, float time, float rate) { Host.invokes.Add(new Host.Invoker { owner = this, method = method, at = Time.time + time, rate = rate }); }
-		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
 		public static void print(object message) { Debug.Log(message); }
 
 		internal override Component CloneFor(GameObject owner) {
@@ -232,7 +228,6 @@ namespace UnityEngine {
 			set { lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
 		// Setting the parent keeps the world position, rotation and scale.
 		public Transform parent {
@@ -248,8 +243,6 @@ namespace UnityEngine {
 			}
 		}
 		public Transform root { get { return par == null ? this : par.root; } }
-		public int childCount { get { return kids.Count; } }
-		public Transform GetChild(int i) { return kids[i]; }
 
 		public Transform Find(string path) {
 			Transform t = this;

@@ -33,16 +33,13 @@ namespace UnityEngine {
 
 	public class ControllerColliderHit {
 		public Collider collider { get; internal set; }
-		public CharacterController controller { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
 		public Vector3 moveDirection { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public class Collision {
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	// A capsule taken as a box: 2 radius wide, height tall, around center.
@@ -71,7 +68,7 @@ namespace UnityEngine {
 					else { pos[axis] += c.Max[axis] - min[axis]; n[axis] = 1; }
 					flags |= axis == 0 ? CollisionFlags.Sides : motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
 					var point = pos + center - Vector3.Scale(n, Size * 0.5f);
-					hits.Add(new ControllerColliderHit { collider = c, controller = this, normal = n, point = point, moveDirection = motion.normalized });
+					hits.Add(new ControllerColliderHit { collider = c, normal = n, point = point, moveDirection = motion.normalized });
 				}
 			}
 			pos.z += motion.z;
