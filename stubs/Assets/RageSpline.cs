@@ -11,9 +11,6 @@ public class RageSplinePoint {
 	public float widthMultiplier = 1;
 	public bool natural = true;
 
-	public RageSplinePoint() {
-	}
-
 	public RageSplinePoint(Vector3 point, Vector3 inCtrl, Vector3 outCtrl, float width, bool natural) {
 		this.point = point;
 		this.inCtrl = inCtrl;

@@ -22,7 +22,6 @@ public class SpriteAnim {
 public class SpriteRoot : MonoBehaviour {
 	public enum WINDING_ORDER { CCW, CW }
 	public WINDING_ORDER winding = WINDING_ORDER.CW;
-	public float width = 1;
 	public float height = 1;
 }
 
