@@ -12,9 +12,7 @@ public class RuleTests : Scene {
 		Level.Build();
 		var hunter = Obj("Hunter", 20, 7, typeof(CPUFlyIntoPlayer));
 		Obj("Sprite", 20, 7, typeof(Renderer)).transform.parent = hunter.transform;
-		var onlyHard = Obj("OnlyHard", 10, 2, typeof(CharacterController), typeof(PlayerController), typeof(CPUSteering));
-		Get<PlayerController>(onlyHard).CPUControl = true;
-		Get<CPUSteering>(onlyHard).onlyOnHard = true;
+		var onlyHard = OnlyOnHardEnemy();
 		Host.Frame();
 		Assert.Equal(3, Gc.GetHealth());
 		Assert.Equal(4.5f, Get<CPUFlyIntoPlayer>(hunter).speed);
@@ -29,21 +27,24 @@ public class RuleTests : Scene {
 		Host.Frame();
 		Assert.False(Pc.canControl);
 		Assert.Equal(3, Pc.movement.forceSpeed);
-		StartCoroutineOf(Gc, Gc.KillPlayer());
+		Gc.StartCoroutine(Gc.KillPlayer());
 		Host.Run(4.1f);
 		Assert.Equal(3, Gc.GetHealth());
 
 		PlayerPrefs.SetInt("d", 0);
 		Level.Build();
-		var easyOnly = Obj("OnlyHard", 10, 2, typeof(CharacterController), typeof(PlayerController), typeof(CPUSteering));
-		Get<PlayerController>(easyOnly).CPUControl = true;
-		Get<CPUSteering>(easyOnly).onlyOnHard = true;
+		var easyOnly = OnlyOnHardEnemy();
 		Host.Frame();
 		Assert.False(easyOnly);
 		Assert.Equal(5, Gc.GetHealth());
 	}
 
-	static void StartCoroutineOf(MonoBehaviour b, System.Collections.IEnumerator routine) { b.StartCoroutine(routine); }
+	static GameObject OnlyOnHardEnemy() {
+		var enemy = Obj("OnlyHard", 10, 2, typeof(CharacterController), typeof(PlayerController), typeof(CPUSteering));
+		Get<PlayerController>(enemy).CPUControl = true;
+		Get<CPUSteering>(enemy).onlyOnHard = true;
+		return enemy;
+	}
 
 	[Fact]
 	public void HealthAndGodMode_Limits() {

@@ -7,13 +7,13 @@ using System.Linq;
 namespace UnityEngine {
 	public class Material : Object {
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset;
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
-		public void SetTextureOffset(string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; props[property] = offset; }
+		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public void SetTextureOffset(string property, Vector2 offset) { props[property] = offset; }
 		public Vector2 GetTextureOffset(string property) { object v; return props.TryGetValue(property, out v) ? (Vector2)v : Vector2.zero; }
 		public void SetFloat(string property, float value) { props[property] = value; }
 		public float GetFloat(string property) { object v; return props.TryGetValue(property, out v) ? (float)v : 0; }
-		internal Material Copy() { var m = new Material { color = color, mainTextureOffset = mainTextureOffset, name = name }; foreach (var p in props) m.props[p.Key] = p.Value; return m; }
+		internal Material Copy() { var m = new Material { color = color, name = name }; foreach (var p in props) m.props[p.Key] = p.Value; return m; }
 	}
 
 	public class Renderer : Component {

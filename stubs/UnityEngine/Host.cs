@@ -70,9 +70,7 @@ namespace UnityEngine {
 		// Objects built before play are awakened together: every Awake, then Main, before any Start.
 		public static void Play() {
 			Playing = true;
-			var woke = new List<MonoBehaviour>();
-			foreach (var g in objects.ToList()) Refresh(g, woke);
-			foreach (var b in woke) if (b) Call(b, "Main");
+			Wake(objects.ToList());
 		}
 
 		public static void Run(float seconds) {
@@ -117,7 +115,7 @@ namespace UnityEngine {
 		internal static IEnumerable<GameObject> Live() { return objects.Where(g => g.activeInHierarchy).ToList(); }
 
 		static IEnumerable<MonoBehaviour> Running() {
-			return Live().SelectMany(g => g.comps.OfType<MonoBehaviour>().ToList()).Where(b => b && b.enabled && b.awake).ToList();
+			return Live().SelectMany(g => g.comps.OfType<MonoBehaviour>().ToList()).Where(b => b.awake).ToList();
 		}
 		static void Starts() {
 			foreach (var b in Running()) if (!b.started && b && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
@@ -130,8 +128,8 @@ namespace UnityEngine {
 		static void Pointer() {
 			var target = Under(MousePosition);
 			if (target == null) return;
-			if (clicking) Send(target, "OnMouseDown", null, true);
-			Send(target, "OnMouseOver", null, true);
+			if (clicking) Send(target, "OnMouseDown", null);
+			Send(target, "OnMouseOver", null);
 		}
 		static GameObject Under(Vector3 screen) {
 			var element = GUILayer.Hit(screen);
@@ -146,9 +144,11 @@ namespace UnityEngine {
 		// Awake (then Main) for components of objects that are live and not awake yet; OnEnable for
 		// enabled ones that were not running. Called whenever activity changes.
 		internal static void Refresh(GameObject root) {
-			if (!Playing) return;
+			if (Playing) Wake(new[] { root });
+		}
+		static void Wake(IEnumerable<GameObject> roots) {
 			var woke = new List<MonoBehaviour>();
-			Refresh(root, woke);
+			foreach (var g in roots) Refresh(g, woke);
 			foreach (var b in woke) if (b) Call(b, "Main");
 		}
 		static void Refresh(GameObject g, List<MonoBehaviour> woke) {
@@ -193,7 +193,7 @@ namespace UnityEngine {
 		}
 
 		// To every script on the object (engine events reach disabled scripts too, as in Unity).
-		internal static bool Send(GameObject g, string name, object arg, bool engineEvent) {
+		internal static bool Send(GameObject g, string name, object arg) {
 			bool found = false;
 			foreach (var b in g.comps.OfType<MonoBehaviour>().ToList())
 				if (b && b.awake) found |= Call(b, name, arg, arg != null);
@@ -233,11 +233,9 @@ namespace UnityEngine {
 				if (g.transform.parent != null) g.transform.parent.kids.Remove(g.transform);
 				foreach (var c in g.comps) c.destroyed = true;
 				objects.Remove(g);
-				routines.RemoveAll(r => r.owner != null && r.owner.gameObject == g);
 			} else {
 				var c = (Component)o;
 				c.gameObject.comps.Remove(c);
-				routines.RemoveAll(r => r.owner == c);
 			}
 			o.destroyed = true;
 		}
@@ -254,14 +252,15 @@ namespace UnityEngine {
 					var arr = (Array)v ?? Array.CreateInstance(ft.GetElementType(), 0);
 					if (Plain(ft.GetElementType()))
 						for (int i = 0; i < arr.Length; i++)
-							if (arr.GetValue(i) == null) { var e = Activator.CreateInstance(ft.GetElementType()); ApplySerializationDefaults(e, depth + 1); arr.SetValue(e, i); }
+							if (arr.GetValue(i) == null) arr.SetValue(Fresh(ft.GetElementType(), depth), i);
 					f.SetValue(target, arr);
-				} else if (Plain(ft) && v == null) {
-					var e = Activator.CreateInstance(ft);
-					ApplySerializationDefaults(e, depth + 1);
-					f.SetValue(target, e);
-				}
+				} else if (Plain(ft) && v == null) f.SetValue(target, Fresh(ft, depth));
 			}
+		}
+		static object Fresh(Type t, int depth) {
+			var e = Activator.CreateInstance(t);
+			ApplySerializationDefaults(e, depth + 1);
+			return e;
 		}
 		static bool Plain(Type t) { return t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsSerializable && t.GetConstructor(Type.EmptyTypes) != null; }
 		static IEnumerable<FieldInfo> Fields(Type t) {
@@ -280,12 +279,9 @@ namespace UnityEngine {
 				g.comps.Add(copy);
 				map[c] = copy;
 			}
-			if (parent != null) { g.transform.kids.Clear(); parent.kids.Add(g.transform); SetParentField(g.transform, parent); }
+			if (parent != null) { parent.kids.Add(g.transform); g.transform.par = parent; }
 			foreach (Transform child in src.transform) CloneTree(child.gameObject, g.transform, map);
 			return g;
-		}
-		static void SetParentField(Transform t, Transform parent) {
-			typeof(Transform).GetField("par", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, parent);
 		}
 		internal static void Remap(object target, Dictionary<object, object> map, int depth) {
 			if (depth > 4) return;

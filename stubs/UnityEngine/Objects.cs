@@ -123,7 +123,7 @@ namespace UnityEngine {
 		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value, SendMessageOptions options) {
-			if (!Host.Send(this, method, value, false) && options == SendMessageOptions.RequireReceiver)
+			if (!Host.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
@@ -135,7 +135,7 @@ namespace UnityEngine {
 		}
 		static bool Broadcast(GameObject g, string method, object value) {
 			if (!g.activeInHierarchy) return false;
-			bool found = Host.Send(g, method, value, false);
+			bool found = Host.Send(g, method, value);
 			foreach (Transform c in g.transform.Cast<Transform>().ToList()) found |= Broadcast(c.gameObject, method, value);
 			return found;
 		}
@@ -211,7 +211,7 @@ namespace UnityEngine {
 	public class Transform : Component, IEnumerable {
 		Vector3 lp, ls = Vector3.one;
 		Quaternion lr = Quaternion.identity;
-		Transform par;
+		internal Transform par;
 		internal List<Transform> kids = new List<Transform>();
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }

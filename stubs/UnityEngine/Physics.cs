@@ -55,19 +55,20 @@ namespace UnityEngine {
 		public CollisionFlags Move(Vector3 motion) {
 			var flags = CollisionFlags.None;
 			var hits = new List<ControllerColliderHit>();
-			var solids = Physics.Solids().Where(c => c != this && c.transform.root != transform.root).ToList();
+			var solids = Physics.Solids().Where(c => c.transform.root != transform.root).ToList();
 			var pos = transform.position;
+			var half = Size * 0.5f;
 			for (int axis = 0; axis < 2; axis++) {
 				if (motion[axis] == 0) continue;
 				pos[axis] += motion[axis];
 				foreach (var c in solids) {
-					var min = pos + center - Size * 0.5f; var max = pos + center + Size * 0.5f;
+					var min = pos + center - half; var max = pos + center + half;
 					if (!Physics.Overlap(min, max, c.Min, c.Max)) continue;
 					var n = Vector3.zero;
 					if (motion[axis] > 0) { pos[axis] -= max[axis] - c.Min[axis]; n[axis] = -1; }
 					else { pos[axis] += c.Max[axis] - min[axis]; n[axis] = 1; }
 					flags |= axis == 0 ? CollisionFlags.Sides : motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
-					var point = pos + center - Vector3.Scale(n, Size * 0.5f);
+					var point = pos + center - Vector3.Scale(n, half);
 					hits.Add(new ControllerColliderHit { collider = c, normal = n, point = point, moveDirection = motion.normalized });
 				}
 			}
@@ -75,7 +76,7 @@ namespace UnityEngine {
 			transform.position = pos;
 			collisionFlags = flags;
 			isGrounded = (flags & CollisionFlags.Below) != 0;
-			foreach (var h in hits) Host.Send(gameObject, "OnControllerColliderHit", h, true);
+			foreach (var h in hits) Host.Send(gameObject, "OnControllerColliderHit", h);
 			return flags;
 		}
 	}
@@ -97,11 +98,12 @@ namespace UnityEngine {
 			force = Vector3.zero;
 			var box = gameObject.collider;
 			var pos = transform.position;
+			var solids = Physics.Solids().Where(c => c.transform.root != transform.root).ToList();
 			for (int axis = 0; axis < 3; axis++) {
 				pos[axis] += v[axis] * dt;
 				if (!box || box.isTrigger || axis == 2) continue;
 				transform.position = pos;
-				foreach (var c in Physics.Solids().Where(c => c.transform.root != transform.root)) {
+				foreach (var c in solids) {
 					if (!box.Overlaps(c)) continue;
 					pos[axis] += v[axis] > 0 ? c.Min[axis] - box.Max[axis] : c.Max[axis] - box.Min[axis];
 					v[axis] = 0;
@@ -131,8 +133,8 @@ namespace UnityEngine {
 			var key = a.GetInstanceID() + ":" + b.GetInstanceID();
 			touchingNow.Add(key);
 			if (touching.Contains(key)) return;
-			Host.Send(a.gameObject, "OnCollisionEnter", new Collision { collider = b }, true);
-			Host.Send(b.gameObject, "OnCollisionEnter", new Collision { collider = a }, true);
+			Host.Send(a.gameObject, "OnCollisionEnter", new Collision { collider = b });
+			Host.Send(b.gameObject, "OnCollisionEnter", new Collision { collider = a });
 		}
 
 		// The physics step: rigidbodies move, then trigger overlaps where one side is a trigger and one
@@ -154,8 +156,8 @@ namespace UnityEngine {
 			overlaps = now;
 		}
 		static void Both(string message, Collider[] pair) {
-			if (pair[0] && pair[1] && pair[0].gameObject.activeInHierarchy) Host.Send(pair[0].gameObject, message, pair[1], true);
-			if (pair[0] && pair[1] && pair[1].gameObject.activeInHierarchy) Host.Send(pair[1].gameObject, message, pair[0], true);
+			if (pair[0] && pair[1] && pair[0].gameObject.activeInHierarchy) Host.Send(pair[0].gameObject, message, pair[1]);
+			if (pair[0] && pair[1] && pair[1].gameObject.activeInHierarchy) Host.Send(pair[1].gameObject, message, pair[0]);
 		}
 		internal static void Reset() { touching.Clear(); overlaps.Clear(); }
 	}
