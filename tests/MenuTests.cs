@@ -312,6 +312,14 @@ public class MenuTests : Scene {
 		Assert.Equal(4f / 3, fullX.transform.localScale.y, 3);
 		Assert.Equal(new Rect(240, 0, 1440, 1080), fit.guiTexture.pixelInset);
 		Assert.True(Screen.showCursor);
+		Screen.width = 800;
+		Screen.height = 600;
+		var narrow = Obj("Narrow", 0, 0);
+		narrow.SetActive(false);
+		narrow.transform.localScale = new Vector3(0.4f, 1, 1);
+		narrow.AddComponent<GUIAspect>().orgsize = new Vector2(1024, 768);
+		narrow.SetActive(true);
+		Assert.Equal(0.3125f, narrow.transform.localScale.x, 4);
 	}
 
 	[Fact]

@@ -10,7 +10,7 @@ public class GUIAspect : MonoBehaviour
     void Awake()
     {
         // Both branches multiply by Screen.width / orgsize.x; 1920 over 1280 gives 1.5 and 960
-        // gives 0.75. Equal widths fall into the divide branch, where the factor is 1.
+        // gives 0.75. Equal widths fall into the second branch, where the factor is 1.
         if (!(orgsize.x >= Screen.width))
         {
             float at = this.transform.localScale.x * (Screen.width / orgsize.x);
@@ -21,7 +21,7 @@ public class GUIAspect : MonoBehaviour
         }
         else
         {
-            float xx = this.transform.localScale.x / (Screen.width / orgsize.x);
+            float xx = this.transform.localScale.x * (Screen.width / orgsize.x);
             Vector3 vvv = this.transform.localScale;
             vvv.x = xx;
             this.transform.localScale = vvv;
