@@ -102,6 +102,10 @@ public class LevelTests : Scene {
 		Host.Touches.Clear();
 		Host.Run(0.1f);
 		Assert.Equal(full, cc.height, 3);
+		Host.Held.Add("Down");
+		Host.Run(0.3f);
+		Assert.Equal(full * 0.6f, cc.height, 3);
+		Host.Held.Clear();
 
 		Gc.ChangePlayer(3, false, true);
 		Axis(0);
@@ -116,6 +120,12 @@ public class LevelTests : Scene {
 		Host.Run(0.6f);
 		Assert.False(roll.doroll);
 		Assert.False(Pc.IsRollMoving());
+		Axis(-1);
+		Host.Frame();
+		Axis(0);
+		Host.Run(0.5f);
+		Assert.True(roll.doroll);
+		Assert.True(Pc.movement.speed > 8);
 	}
 
 	[Fact]
@@ -274,6 +284,13 @@ public class LevelTests : Scene {
 		Assert.False(Level.Goodie);
 		Assert.False(gate2);
 		Assert.Equal(1, Drawing("goodieIcon").color.a);
+
+		Level.Build();
+		Get<GoodieHUD>(Level.MainScript).goodieTag = new[] { "Goodie", "Coin" };
+		Obj("Coin1", 40, 4).tag = "Coin";
+		Obj("Coin2", 45, 4).tag = "Coin";
+		Host.Frame();
+		Assert.Equal(0.5f, Assert.Single(Host.Drawn, d => d.what == "goodieIcon").color.a);
 	}
 
 	[Fact]
@@ -325,6 +342,19 @@ public class LevelTests : Scene {
 		Assert.Equal(0, part.GetValue(cut));
 		Host.Run(2);
 		Assert.Equal(1, part.GetValue(cut));
+
+		Level.Build();
+		cut = Get<CutPopUpTrigger>(Level.Box(Obj("Cut", 10, 7.5f, typeof(CutPopUpTrigger)), 4, 15, true).gameObject);
+		cut.img = Host.Texture("comic");
+		cut.sfx = Clip("cutVoice", 3);
+		cut.parts = new[] { new CutParts() };
+		Axis(1);
+		Host.Run(1.5f);
+		Assert.Contains("cutVoice", Host.Sounds);
+		Assert.False(Pc.canControl);
+		Host.Run(3);
+		Assert.True(Pc.canControl);
+		Assert.False(Gc.inPopCut);
 	}
 
 	[Fact]
@@ -449,7 +479,7 @@ public class LevelTests : Scene {
 		shoot.bulletprefab.rigidbody.useGravity = false;
 		shoot.bulletprefab.tag = "PlayerBullet";
 		var box = Obj("Box", 0, 30, typeof(Rigidbody), typeof(PlayerControls));
-		Level.Cam.transform.position = new Vector3(8, 12, 0);
+		Level.Cam.transform.position = new Vector3(8, 12, -50);
 		Host.Run(0.2f);
 		Host.Click(1000, 384);
 		Host.Frame();
@@ -466,6 +496,7 @@ public class LevelTests : Scene {
 		Host.Held.Add("RightArrow");
 		Host.Frame();
 		Assert.Equal(4, box.rigidbody.velocity.x);
+		Assert.True(box.rigidbody.velocity.y < -5);
 	}
 
 	[Fact]

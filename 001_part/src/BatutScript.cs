@@ -14,8 +14,8 @@ public class BatutScript : MonoBehaviour {
 	}
 		
 	public  void OnTriggerExit(Collider other) {
-		// Keeps the flag set while the player is rising from a bounce.
-		if(!pc.IsJumping())
+		// Keeps the flag set while the player is rising from a bounce; only the player clears it.
+		if(other.tag == "Player" && !pc.IsJumping())
 		pc.jump.onBatutArea = false; //on exit, false
 	}
 	

@@ -45,10 +45,6 @@ public class CutPopUpTrigger : MonoBehaviour
 
     void Awake()
     {
-        // Clears the inspector clip, so every check on sfx below sees null and the sound branch
-        // and the restore branch never run.
-        sfx = null;
-
         // Overrides every part's inspector time with 2 seconds.
         foreach (CutParts cp in parts)
             cp.time = 2;
@@ -202,8 +198,8 @@ public class CutPopUpTrigger : MonoBehaviour
                StartCoroutine(RunCutsceneRoutine());
             }
 
-            // Only this branch gives control back; with no sound the player, HUD and camera stay
-            // as set above.
+            // Only this branch gives control back, after the clip; with no sound the player, HUD and
+            // camera stay as set above.
             if (sfx && img)
             {
                 print("cut " + sfx.length + " " + sfx.name);

@@ -19,27 +19,27 @@ public class ForceKey : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // -1 means keep the current hero.
-        if (forceHero != -1)
+        // -1 means keep the current hero; only the player entering switches it.
+        if (forceHero != -1 && other.tag == "Player")
             mainscript.ChangePlayer(forceHero, false, false);
     }
 
 
     /// <summary>
-    /// Set every physics step while inside, so a value cleared elsewhere is set again.
+    /// Set every physics step while the player is inside, so a value cleared elsewhere is set again.
     /// </summary>
     void OnTriggerStay(Collider other)
     {
-        if (forceDuck)
+        if (forceDuck && other.tag == "Player")
             ((PlayerController)GameController.playerGO.GetComponent(typeof(PlayerController))).input.ForceButton = true;
     }
 
     /// <summary>
-    /// Any collider leaving clears the forced button, even while another one is still inside.
+    /// The player leaving clears the forced button.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
-        if (forceDuck)
+        if (forceDuck && other.tag == "Player")
             ((PlayerController)GameController.playerGO.GetComponent(typeof(PlayerController))).input.ForceButton = false;
     }
 

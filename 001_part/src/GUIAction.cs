@@ -149,7 +149,7 @@ public class GUIAction : MonoBehaviour {
                 PlayerPrefs.SetInt("volume", 100);
                 PlayerPrefs.Save();
 
-                AudioListener.volume = 100;
+                AudioListener.volume = 1;
             }
 
             GameObject.Find("_SoundInit").SendMessage("Make");

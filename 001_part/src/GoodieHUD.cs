@@ -41,14 +41,14 @@ public class GoodieHUD : MonoBehaviour
 		int cnt = 0;
 		foreach (string s in goodieTag)
 		{
-			// Overwritten on every pass, so after the loop only the objects of the last tag remain
-			// here.
+			// Overwritten on every pass; tag 0's objects are taken again below.
 			goodieGO = GameObject.FindGameObjectsWithTag(s); 
 			goodieAmount[cnt++] = goodieGO.Length;
 		}
 		
-		// Total icon count fixed at Awake; OnGUI later draws filled icons for goodieLength minus
-		// the live count of tag 0.
+		// Total icon count fixed at Awake from tag 0, whose icon OnGUI draws; filled icons are
+		// goodieLength minus the live count of tag 0.
+		goodieGO = GameObject.FindGameObjectsWithTag(goodieTag[0]);
 		goodieLength = goodieGO.Length;
 		
 		float sx = 0.50f*Screen.width;

@@ -78,7 +78,7 @@ public class PlayerController : MonoBehaviour {
 		
 		if (canControl && !CPUControl) {
 			input.DownButton = Input.GetButton("Down");
-			input.DownButton = touch.DownButton;
+			input.DownButton |= touch.DownButton;
 			
 			if(input.DownButton)
 				input.VerticalInput = -1;

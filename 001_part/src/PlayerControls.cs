@@ -3,11 +3,11 @@ using UnityEngine;
 [System.Serializable]
 public class PlayerControls : MonoBehaviour {
 	public void Update () {
-		// Velocity is set outright to 4 units per second and is left as is when the keys are
-		// released.
+		// Horizontal velocity is set outright to 4 units per second, keeping the vertical one, and
+		// is left as is when the keys are released.
 		if(Input.GetKey(KeyCode.RightArrow))
-			rigidbody.velocity = new Vector3(4,0,0);
+			rigidbody.velocity = new Vector3(4,rigidbody.velocity.y,0);
 		if(Input.GetKey(KeyCode.LeftArrow))
-			rigidbody.velocity = new Vector3(-4,0,0);
+			rigidbody.velocity = new Vector3(-4,rigidbody.velocity.y,0);
 	}
 }

@@ -29,9 +29,9 @@ public class PlayerRoll : MonoBehaviour
             dorolltimer -= Time.deltaTime;
             // Forced speed is 1.5 times the sign of the start direction.
             pc.movement.forceSpeed = 1.5f * rolldir;
-            // The roll ends early when horizontal input points the other way; Mathf.Sign gives 1
-            // for zero, so releasing the stick does not count as reversing while rolling right.
-            if ((dorolltimer <= 0f) || (Mathf.Sign(pc.input.HorizontalInput) != Mathf.Sign(pc.movement.forceSpeed)))
+            // The roll ends early when horizontal input points the other way; released input does
+            // not count as reversing in either direction.
+            if ((dorolltimer <= 0f) || ((pc.input.HorizontalInput != 0f) && (Mathf.Sign(pc.input.HorizontalInput) != Mathf.Sign(pc.movement.forceSpeed))))
             {
                 doroll = false;
                 dorolltimer = 0f;

@@ -42,12 +42,12 @@ public class PlayerShoot : MonoBehaviour
             {
                 HelpClass.PlayAudioClip2D(sfx, 1f, 1f);
             }
-            // Aims from the player toward the pointer; z is cleared afterwards so the bullet stays
-            // in the play plane, then the direction is scaled to speed 50.
-            Vector3 normalized = (Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f)) - player.transform.position).normalized;
+            // Aims from the player toward the pointer; z is cleared first so the bullet stays in the
+            // play plane, then the direction is normalized and scaled to speed 50.
+            Vector3 normalized = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f)) - player.transform.position;
             normalized.z = 0f;
             GameObject obj2 = Instantiate(bulletprefab, player.transform.position, Quaternion.identity) as GameObject;
-            obj2.rigidbody.velocity = normalized * 50f;
+            obj2.rigidbody.velocity = normalized.normalized * 50f;
         }
     }
 

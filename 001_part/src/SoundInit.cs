@@ -16,7 +16,7 @@ public class SoundInit : MonoBehaviour {
 		// Only a stored 100 means on; any other value mutes. The prefs are read on every call, so
 		// calling Make again applies changed settings.
 		if ( PlayerPrefs.GetInt("volume",100)==100){
-			AudioListener.volume=100;
+			AudioListener.volume=1;
 			if (icon)
 				icon.texture=icons[0];
 		}else{
