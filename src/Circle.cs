@@ -267,7 +267,7 @@ public class Circle : RageShapeBase {
         startPoint.point.y = -midPoint.point.y;
 
         // Circle Magic
-        var additive = 0.5522848f * Mathf.Tan(angle);
+        var additive = RageShapeUtils.Kappa * Mathf.Tan(angle);
         startPoint.outCtrl.x = additive * midPoint.point.y;
         startPoint.outCtrl.y = additive * midPoint.point.x;
 

@@ -109,7 +109,7 @@ public class HelpClass : MonoBehaviour
 	
 	public static Vector3 DegreeToVector(float degree)
 	{
-		float radian = 0.017453292f * degree;
+		float radian = Mathf.Deg2Rad * degree;
 		return new Vector3(Mathf.Sin(radian), 0, Mathf.Cos(radian));
 	}
 
