@@ -32,7 +32,7 @@ public class BatutScript : MonoBehaviour {
 				pc.BigJump(); //jump!
 				
 				//play jump on anim
-				((AutoSpriteBase)((PackedSprite)GetComponent(typeof(PackedSprite)))).DoAnim("jumpon");
+				((PackedSprite)GetComponent(typeof(PackedSprite))).DoAnim("jumpon");
 				
 				//play sound
 				if(sfx) HelpClass.PlayAudioClip2D(sfx, 1,1);

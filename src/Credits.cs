@@ -21,7 +21,7 @@ public class Credits : MonoBehaviour
 	public  void Awake()
 	{
 		if(Application.systemLanguage == SystemLanguage.Polish)
-		(((GUITexture)(GetComponent(typeof(GUITexture))))).texture = pl;
+		((GUITexture)GetComponent(typeof(GUITexture))).texture = pl;
 	}
 	
 	public  void Update()

@@ -56,8 +56,7 @@ public class GameController : MonoBehaviour {
 		// Runs even when reloadOnDie is set, since LoadLevel takes effect later in the frame, so
 		// lastCheckpoint must be assigned in either case.
 		playerGO.transform.position = lastCheckpoint.position;
-		var hz = (PlayerController)playerGO.GetComponent(typeof(PlayerController));
-		hz.Spawn();
+		((PlayerController)playerGO.GetComponent(typeof(PlayerController))).Spawn();
 	}
 	
 	public virtual void  HurtPlayer ()   {
@@ -77,8 +76,7 @@ public class GameController : MonoBehaviour {
 	/// a 4 second killtimer that Update finishes.
 	/// </summary>
 	public virtual IEnumerator  KillPlayer ()   {
-		var hz = (PlayerController)playerGO.GetComponent(typeof(PlayerController));
-		hz.SetControllable (false);
+		((PlayerController)playerGO.GetComponent(typeof(PlayerController))).SetControllable (false);
 		
 		var cams = (CameraScript)Camera.main.GetComponent(typeof(CameraScript));
 		cams.SetZoom (0.6f);
@@ -98,8 +96,7 @@ public class GameController : MonoBehaviour {
 		// Fade to black starts 2 seconds in, leaving 2 seconds of black before Update respawns at
 		// killtimer 0.
 		yield return new WaitForSeconds (2);
-		var li = (LevelIntro)GetComponent(typeof(LevelIntro));
-		li.FadeToBlack ();
+		((LevelIntro)GetComponent(typeof(LevelIntro))).FadeToBlack ();
 	}
 	
 	/// <summary>
@@ -122,7 +119,7 @@ public class GameController : MonoBehaviour {
 	}
 	
 	public virtual float  GetActivePlayerHeight ()   {
-			return ((SpriteRoot)((PackedSprite)pluszakiGO [selectedPlayer].GetComponent(typeof(PackedSprite)))).height;
+			return ((PackedSprite)pluszakiGO [selectedPlayer].GetComponent(typeof(PackedSprite))).height;
 	}
 	
 	public virtual int  GetActivePlayer ()   {
@@ -155,11 +152,9 @@ public class GameController : MonoBehaviour {
 		
 				cams.SetZoom (1);
 				cams.CenterHero (false);
-				var hz = (LevelIntro)GetComponent(typeof(LevelIntro));
-				hz.FadeToScreen ();
+				((LevelIntro)GetComponent(typeof(LevelIntro))).FadeToScreen ();
 				
-				var zxc = (PlayerController)playerGO.GetComponent(typeof(PlayerController));
-				zxc.SetControllable (true);
+				((PlayerController)playerGO.GetComponent(typeof(PlayerController))).SetControllable (true);
 				HurtGodOn ();
 				SlowDownPlayer ();
 			}
@@ -182,17 +177,15 @@ public class GameController : MonoBehaviour {
 			if (!(godtimer > 0))
 			{
 				godmode = false;
-				var aa = 1f;
-				var ss = pluszakiGO [selectedPlayer].renderer.material.color;
-				ss.a = aa;
-				pluszakiGO [selectedPlayer].renderer.material.color = ss;
+				col = pluszakiGO [selectedPlayer].renderer.material.color;
+				col.a = 1f;
+				pluszakiGO [selectedPlayer].renderer.material.color = col;
 			}
 		}
 		else
 		{
-			var a = 1f;
 			Color col = pluszakiGO [selectedPlayer].renderer.material.color;
-			col.a = a;
+			col.a = 1f;
 			pluszakiGO [selectedPlayer].renderer.material.color = col;
 		}
 		if (killroutine)
@@ -329,7 +322,7 @@ public class GameController : MonoBehaviour {
 		selectedPlayer = no;
 		if (!force)
 		{
-			    GameObject o = Instantiate (changeParticles, pluszakiGO [no].transform.position - new Vector3 (0, 0, 10), Quaternion.identity) as GameObject;
+			    Instantiate (changeParticles, pluszakiGO [no].transform.position - new Vector3 (0, 0, 10), Quaternion.identity);
 
 		
 			HelpClass.PlayAudioClip2D (chargeHeroSfx, 1, 1);

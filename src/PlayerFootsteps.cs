@@ -55,7 +55,7 @@ public class PlayerFootsteps : MonoBehaviour
             }
             // Dust is spawned only on "Ground", aligned to the surface normal at the contact
             // point.
-            GameObject obj2 = Instantiate(grassParticles, controller.GetGroundPoint(), Quaternion.FromToRotation(Vector3.up, controller.GetGroundNormal())) as GameObject;
+            Instantiate(grassParticles, controller.GetGroundPoint(), Quaternion.FromToRotation(Vector3.up, controller.GetGroundNormal()));
         }
         else if (groundTag == "Wood")
         {

@@ -58,19 +58,15 @@ public class PopUpTrigger : MonoBehaviour
         {
             off = true;
         }
-        Touch[] touches = Input.touches;
-        int index = 0;
-        int length = touches.Length;
-        while (index < length)
+        foreach (Touch touch in Input.touches)
         {
-            if (((Touch) touches[index]).phase == TouchPhase.Began)
+            if (touch.phase == TouchPhase.Began)
             {
-                if (((Touch) touches[index]).position.y > (Screen.height * 0.2f))
+                if (touch.position.y > (Screen.height * 0.2f))
                 {
                     off = true;
                 }
             }
-            index++;
         }
         // Alpha fades in and out at one unit per second, so each full fade takes about one second.
         if (showImg && !off)
@@ -117,19 +113,17 @@ public class PopUpTrigger : MonoBehaviour
     {
         if (showImg && (!used && !lvlGoal))
         {
-            float num = alpha;
             Color color = GUI.color;
-            float num2 = (color.a = num);
-            Color color2 = (GUI.color = color);
+            color.a = alpha;
+            GUI.color = color;
             GUI.DrawTexture(HelpClass.ScrRectCenter(0.55f, 0.3f, 0.7f, 0.35f), img);
         }
         // Level-goal images are drawn larger and more central than normal pop-ups.
         if (showImg && (!used && lvlGoal))
         {
-            float num3 = alpha;
-            Color color3 = GUI.color;
-            float num4 = (color3.a = num3);
-            Color color4 = (GUI.color = color3);
+            Color color = GUI.color;
+            color.a = alpha;
+            GUI.color = color;
             GUI.DrawTexture(HelpClass.ScrRectCenter(0.5f, 0.3f, 0.8f, 0.4f), img);
         }
     }
@@ -187,7 +181,7 @@ public class PopUpTrigger : MonoBehaviour
                 }
                 if (img)
                 {
-                    yield return new WaitForSeconds((float) imgDelay);
+                    yield return new WaitForSeconds(imgDelay);
                     showImg = true;
                 }
                 if (sfx && !img)

@@ -15,8 +15,7 @@ public class ScrollXOffset : MonoBehaviour
     {
         // Offset grows with the game time without bound, so the texture needs repeat wrapping to
         // scroll smoothly.
-        float num = Time.time * scrollSpeed;
-        base.renderer.material.mainTextureOffset = new Vector2(num, 0f);
+        renderer.material.mainTextureOffset = new Vector2(Time.time * scrollSpeed, 0f);
     }
 
     public virtual void Main()

@@ -13,10 +13,9 @@ public class SetZ : MonoBehaviour
     public virtual void Awake()
     {
         // Applied once on Awake; later changes to Z are ignored.
-        float z = this.Z;
-        Vector3 position = base.transform.position;
-        float num2 = (position.z = z);
-        Vector3 vector2 = (base.transform.position = position);
+        Vector3 position = transform.position;
+        position.z = Z;
+        transform.position = position;
     }
 
     public virtual void Main()
