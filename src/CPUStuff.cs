@@ -43,16 +43,15 @@ public class CPUStuff : MonoBehaviour {
 		
 		
 		//show hurt animation
-		var tempcol = 0.5f;
 		var col = sprite.renderer.material.color;
-		col.a = tempcol;
+		col.a = 0.5f;
 		sprite.renderer.material.color = col;
 		
 		//do score popup
 		if(AddPoints != 0 && scorepopup) {
 	//show score by GUI or 3DText, show by popup!
-	var particles = Instantiate(scorepopup, transform.position, Quaternion.identity) as GameObject;
-	((TextMesh)particles.GetComponent(typeof(TextMesh))).text = (AddPoints/2).ToString();
+	var popup = Instantiate(scorepopup, transform.position, Quaternion.identity) as GameObject;
+	((TextMesh)popup.GetComponent(typeof(TextMesh))).text = (AddPoints/2).ToString();
 		
 	mainscript.AddScore(AddPoints/2);
 	}
@@ -66,9 +65,8 @@ public class CPUStuff : MonoBehaviour {
 		}
 		
 		//return color
-		tempcol = 1;
 		col = sprite.renderer.material.color;
-		col.a = tempcol;
+		col.a = 1;
 		sprite.renderer.material.color = col;
 	}
 	
@@ -83,8 +81,8 @@ public class CPUStuff : MonoBehaviour {
 		//do score popup
 		if(AddPoints != 0 && scorepopup) {
 	//show score by GUI or 3DText, show by popup!
-	var particles = Instantiate(scorepopup, transform.position, Quaternion.identity) as GameObject;
-	((TextMesh)particles.GetComponent(typeof(TextMesh))).text = (-AddPoints * 0.1f).ToString(); //very low...
+	var popup = Instantiate(scorepopup, transform.position, Quaternion.identity) as GameObject;
+	((TextMesh)popup.GetComponent(typeof(TextMesh))).text = (-AddPoints * 0.1f).ToString(); //very low...
 		
 	mainscript.AddScore(AddPoints);
 	}

@@ -116,23 +116,23 @@ public class CutPopUpTrigger : MonoBehaviour
 
               // alpha is never raised from 0 in this class, so each part draws fully transparent
               // unless it is set from outside.
-              float backgroundAlphaa = parts[i].alpha * alpha;
+              float partAlpha = parts[i].alpha * alpha;
               Color ca = GUI.color;
-              ca.a = backgroundAlphaa;
+              ca.a = partAlpha;
               GUI.color = ca;
 
 
               // Lays the image in a 5:4 box centred across the width; at 1600x900 the box is 1125
               // wide and starts at x = 237.5.
-              float kk = 5.0f / 4.0f;
-              float co_x = (Screen.width - Screen.height * kk) * 0.5f;
+              float aspect = 5.0f / 4.0f;
+              float co_x = (Screen.width - Screen.height * aspect) * 0.5f;
               // Always 0, since the image fills the full height.
               float co_y = (Screen.height - Screen.height) * 0.5f;
 
               // The group clips to the part's uv rectangle, given as fractions of the box; the
               // texture is shifted back by the same offset so only that slice shows.
-              GUI.BeginGroup(new Rect(co_x + parts[i].uv.x * Screen.height * kk, co_y + parts[i].uv.y * Screen.height, parts[i].uv.z * Screen.height * kk, parts[i].uv.w * Screen.height));
-              GUI.DrawTexture(new Rect(-parts[i].uv.x * Screen.height * kk, -parts[i].uv.y * Screen.height, Screen.height * kk, Screen.height), img, ScaleMode.ScaleToFit, true, 0);
+              GUI.BeginGroup(new Rect(co_x + parts[i].uv.x * Screen.height * aspect, co_y + parts[i].uv.y * Screen.height, parts[i].uv.z * Screen.height * aspect, parts[i].uv.w * Screen.height));
+              GUI.DrawTexture(new Rect(-parts[i].uv.x * Screen.height * aspect, -parts[i].uv.y * Screen.height, Screen.height * aspect, Screen.height), img, ScaleMode.ScaleToFit, true, 0);
               GUI.EndGroup();
           }
 

@@ -13,18 +13,18 @@ public class GUIAspect : MonoBehaviour
         // gives 0.75. Equal widths fall into the second branch, where the factor is 1.
         if (!(orgsize.x >= Screen.width))
         {
-            float at = this.transform.localScale.x * (Screen.width / orgsize.x);
-            Vector3 vv = this.transform.localScale;
-            vv.x = at;
-            this.transform.localScale = vv;
+            float scaleX = this.transform.localScale.x * (Screen.width / orgsize.x);
+            Vector3 scale = this.transform.localScale;
+            scale.x = scaleX;
+            this.transform.localScale = scale;
 
         }
         else
         {
-            float xx = this.transform.localScale.x * (Screen.width / orgsize.x);
-            Vector3 vvv = this.transform.localScale;
-            vvv.x = xx;
-            this.transform.localScale = vvv;
+            float scaleX = this.transform.localScale.x * (Screen.width / orgsize.x);
+            Vector3 scale = this.transform.localScale;
+            scale.x = scaleX;
+            this.transform.localScale = scale;
         }
     }
 }

@@ -14,10 +14,10 @@ public class GUIRatioFix : MonoBehaviour
         {
             float ratio = (float)Screen.width / (float)Screen.height;
             // At 16:9 the factor is 1.333/1.778 = 0.75.
-            float xx = this.transform.localScale.x * (m_NativeRatio / ratio);
+            float scaleX = this.transform.localScale.x * (m_NativeRatio / ratio);
 
             Vector3 v = this.transform.localScale;
-            v.x = xx;
+            v.x = scaleX;
             this.transform.localScale = v;
 
         }
@@ -26,10 +26,10 @@ public class GUIRatioFix : MonoBehaviour
         {
             float ratio = (float)Screen.height / (float)Screen.width;
             // Same ratio inverted for height: 0.75/0.5625 = 1.333 at 16:9.
-            float xx = this.transform.localScale.y * ((1 / m_NativeRatio) / ratio);
+            float scaleY = this.transform.localScale.y * ((1 / m_NativeRatio) / ratio);
 
             Vector3 v = this.transform.localScale;
-            v.y = xx;
+            v.y = scaleY;
             this.transform.localScale = v;
 
         }

@@ -88,38 +88,33 @@ public class GameStory : MonoBehaviour {
 	public virtual void  OnGUI ()   {
 
 			// Drawn in order, so later pictures cover earlier ones as they fade in.
-			var alp = alpha[0];
-			var clck = GUI.color;
-			clck.a = alp;
-			GUI.color = clck;
+			var color = GUI.color;
+			color.a = alpha[0];
+			GUI.color = color;
 		
 		GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), tex1, ScaleMode.ScaleToFit, false, 0);
 
-			alp = alpha[1];
-			clck = GUI.color;
-			clck.a = alp;
-			GUI.color = clck;
+			color = GUI.color;
+			color.a = alpha[1];
+			GUI.color = color;
 		
 		GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), tex2, ScaleMode.ScaleToFit, false, 0);
 
-			alp = alpha[2];
-			clck = GUI.color;
-			clck.a = alp;
-			GUI.color = clck;
+			color = GUI.color;
+			color.a = alpha[2];
+			GUI.color = color;
 		
 		GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), tex3, ScaleMode.ScaleToFit, false, 0);
 
-			alp = alpha[3];
-			clck = GUI.color;
-			clck.a = alp;
-			GUI.color = clck;
+			color = GUI.color;
+			color.a = alpha[3];
+			GUI.color = color;
 		
 		GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), tex4, ScaleMode.ScaleToFit, false, 0);
 
-			alp = alpha[4];
-			clck = GUI.color;
-			clck.a = alp;
-			GUI.color = clck;
+			color = GUI.color;
+			color.a = alpha[4];
+			GUI.color = color;
 		
 		GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), tex5, ScaleMode.ScaleToFit, false, 0);
 	}

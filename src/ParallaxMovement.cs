@@ -22,10 +22,10 @@ public class ParallaxMovement : MonoBehaviour
         // the offset is added, so the offset never accumulates.
         transform.position = this.lastPosition;
 
-        Vector3 newCamPos = Camera.main.transform.position - this.lastCameraPosition;
+        Vector3 cameraMove = Camera.main.transform.position - this.lastCameraPosition;
         // amount 0 moves the layer with the camera, 1 keeps it still. Example: amount 0.25 with a
         // camera move of 4 moves the layer 3.
-        transform.position += newCamPos * (1f - this.amount);
+        transform.position += cameraMove * (1f - this.amount);
 
         this.lastCameraPosition = Camera.main.transform.position;
         this.lastPosition = transform.position;

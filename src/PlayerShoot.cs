@@ -44,10 +44,10 @@ public class PlayerShoot : MonoBehaviour
             }
             // Aims from the player toward the pointer; z is cleared first so the bullet stays in the
             // play plane, then the direction is normalized and scaled to speed 50.
-            Vector3 normalized = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f)) - player.transform.position;
-            normalized.z = 0f;
-            GameObject obj2 = Instantiate(bulletprefab, player.transform.position, Quaternion.identity) as GameObject;
-            obj2.rigidbody.velocity = normalized.normalized * 50f;
+            Vector3 aim = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f)) - player.transform.position;
+            aim.z = 0f;
+            GameObject bullet = Instantiate(bulletprefab, player.transform.position, Quaternion.identity) as GameObject;
+            bullet.rigidbody.velocity = aim.normalized * 50f;
         }
     }
 

@@ -16,22 +16,22 @@ public class Timer : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Moving startTime earlier adds howmac seconds to the elapsed time.
+	/// Moving startTime earlier adds seconds to the elapsed time.
 	/// </summary>
-	public void AddTime(float howmac){
-		startTime-=howmac;
+	public void AddTime(float seconds){
+		startTime-=seconds;
 	}
 	
-	public void PauseTimer(bool @bool) {
-		pause=@bool;
+	public void PauseTimer(bool state) {
+		pause=state;
 	}
 	
 	/// <summary>
 	/// Moving startTime later takes seconds off, and dec keeps the running total.
 	/// </summary>
-	public void DecTimer(float am){
-		startTime+=am;
-		dec+=am;
+	public void DecTimer(float seconds){
+		startTime+=seconds;
+		dec+=seconds;
 	}
 
 	public void EndTimer(){

@@ -100,11 +100,11 @@ public class starsScript : MonoBehaviour {
 		string key;
 		// Same key scheme as menustars. The "d" pref defaults to 0 (easy).
 		key = "l" +(Application.loadedLevel-1) +"d" +PlayerPrefs.GetInt("d" )+"s";
-		int f= PlayerPrefs.GetInt(key , 0);
-		Debug.Log(key + " already : " + f + " stars now : " + starts);
+		int storedStars= PlayerPrefs.GetInt(key , 0);
+		Debug.Log(key + " already : " + storedStars + " stars now : " + starts);
 		
 		// Only a better result overwrites the stored star count.
-		if ( starts > f )
+		if ( starts > storedStars )
 			PlayerPrefs.SetInt(key , starts );
 		
 
