@@ -9,22 +9,10 @@ public class GUIAspect : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // Both branches multiply by Screen.width / orgsize.x; 1920 over 1280 gives 1.5 and 960
-        // gives 0.75. Equal widths fall into the second branch, where the factor is 1.
-        if (!(orgsize.x >= Screen.width))
-        {
-            float scaleX = this.transform.localScale.x * (Screen.width / orgsize.x);
-            Vector3 scale = this.transform.localScale;
-            scale.x = scaleX;
-            this.transform.localScale = scale;
-
-        }
-        else
-        {
-            float scaleX = this.transform.localScale.x * (Screen.width / orgsize.x);
-            Vector3 scale = this.transform.localScale;
-            scale.x = scaleX;
-            this.transform.localScale = scale;
-        }
+        // Scales x by Screen.width / orgsize.x; 1920 over 1280 gives 1.5 and 960 gives 0.75.
+        float scaleX = this.transform.localScale.x * (Screen.width / orgsize.x);
+        Vector3 scale = this.transform.localScale;
+        scale.x = scaleX;
+        this.transform.localScale = scale;
     }
 }
